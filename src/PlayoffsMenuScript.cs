@@ -141,22 +141,20 @@ public class PlayoffsMenuScript : MonoBehaviour
                 float nut1 = NutList[3 * id_level];
                 float nut2 = NutList[3 * id_level + 1];
                 float nut3 = NutList[3 * id_level + 2];
-                // Earning a nut here needs a score strictly above the threshold, while unlocking
-                // needs only an equal score.
-                if ((t > tn1) && (hs > nut1 ) ) {
+                if ((t > tn1) && (hs >= nut1 ) ) {
                     double x = 32 * (t - tn1);
                     // y = 1 + x·e^-x overshoots to about 1.37 at x = 1, 1/32 s after the start,
                     // then settles back toward 1.
                     double y = 1 + x / System.Math.Exp(x);
                     SList[3 * id_level].rectTransform.localScale = new Vector3((float) y, (float) y, 1);
                 }
-                if ((t > tn2) && (hs > nut2 ))
+                if ((t > tn2) && (hs >= nut2 ))
                 {
                     double x = 32 * (t - tn2);
                     double y = 1 + x / System.Math.Exp(x);
                     SList[3 * id_level + 1].rectTransform.localScale = new Vector3((float)y, (float)y, 1);
                 }
-                if ((t > tn3) && (hs > nut3))
+                if ((t > tn3) && (hs >= nut3))
                 {
                     double x = 32 * (t - tn3);
                     double y = 1 + x / System.Math.Exp(x);
