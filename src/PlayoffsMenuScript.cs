@@ -128,11 +128,11 @@ public class PlayoffsMenuScript : MonoBehaviour
         if ((action == "Loading") && (t < 3)) {            
             if (t < 0.25)
             {
-                myCanvas.GetComponent<CanvasGroup>().alpha = (float)(4 * t);
+                myCanvas.GetComponent<CanvasGroup>().alpha = 4 * t;
             }
             else
             {
-                myCanvas.GetComponent<CanvasGroup>().alpha = (float) 1;
+                myCanvas.GetComponent<CanvasGroup>().alpha = 1;
             }
 
             for (int id_level = 0; id_level < nlevels; id_level++) {
@@ -163,22 +163,22 @@ public class PlayoffsMenuScript : MonoBehaviour
             }
         } else if ((action == "GoToChallenge") && (t < 0.25))
         {
-            myCanvas.GetComponent<CanvasGroup>().alpha = (float)(1-4*t);
+            myCanvas.GetComponent<CanvasGroup>().alpha = 1-4*t;
         }
         else if ((action == "GoToChallenge") && (t >= 0.25))
         {
-            myCanvas.GetComponent<CanvasGroup>().alpha = (float) 0;
+            myCanvas.GetComponent<CanvasGroup>().alpha = 0;
             // Challenges play in the free-play menu scene, with the level picked through
             // MainMenuScript.CurrentLevel.
             Application.LoadLevel("FreestyleMenuScene");
         }
         else if ((action == "GoToMenu") && (t < 0.25))
         {
-            myCanvas.GetComponent<CanvasGroup>().alpha = (float)(1 - 4 * t);
+            myCanvas.GetComponent<CanvasGroup>().alpha = 1 - 4 * t;
         }
         else if ((action == "GoToMenu") && (t >= 0.25))
         {
-            myCanvas.GetComponent<CanvasGroup>().alpha = (float)0;
+            myCanvas.GetComponent<CanvasGroup>().alpha = 0;
             Application.LoadLevel("MainMenuScene");
         }
     }
