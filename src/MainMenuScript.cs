@@ -42,7 +42,7 @@ public class MainMenuScript : MonoBehaviour {
                 myCanvas.GetComponent<CanvasGroup>().alpha = 1;
                 // A two-finger double tap, accepted only after the fade-in ends, opens the
                 // challenge menu scene directly.
-                if (Input.touchCount == 2 && (Input.touches[0]).tapCount == 2)
+                if (Input.touchCount == 2 && Input.touches[0].tapCount == 2)
                     Application.LoadLevel("PlayoffsMenuScene");
             }
         else if (action == "Freestyle")
