@@ -29,8 +29,8 @@ public class MainMenuScript : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Seconds since the current action began; every fade below runs over 0.25 s, so alpha = 4
-        // * dt reaches 1 at dt = 0.25.
+        // Seconds since the current action began; every fade below runs over 0.25 s, so
+        // alpha = 4 * dt reaches 1 at dt = 0.25.
         double dt = Time.time - ti;
         if (action == "Loading")
             if (dt < 0.25)

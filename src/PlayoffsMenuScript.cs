@@ -102,8 +102,8 @@ public class PlayoffsMenuScript : MonoBehaviour
     }
 
     public void LockButtons() {
-        // Challenge 1 is never locked; challenge L stays disabled while the saved high score of L
-        // - 1 is below its first-nut threshold, and BList[prev_level_id] is the button of
+        // Challenge 1 is never locked; challenge L stays disabled while the saved high score of
+        // L - 1 is below its first-nut threshold, and BList[prev_level_id] is the button of
         // challenge L.
         for (int level_id = 2; level_id < nlevels + 1; level_id++ )
             {
